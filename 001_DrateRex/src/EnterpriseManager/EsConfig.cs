@@ -19,7 +19,7 @@ namespace DrateRex.EnterpriseManager
         /// <summary>
         /// 服务器地址
         /// </summary>
-        public static readonly string ServerUrl = "http://203.0.113.10";
+        public static readonly string ServerUrl = System.Configuration.ConfigurationManager.AppSettings["ServerUrl"] ?? "http://203.0.113.10";
         private static readonly ResourceManager ESHFApiUrlRm = new ResourceManager(
             "DrateRex.ResourcesES", System.Reflection.Assembly.GetExecutingAssembly());
 

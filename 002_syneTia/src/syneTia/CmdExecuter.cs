@@ -132,9 +132,9 @@ namespace syneTia
             };
             worker.RunWorkerCompleted += (work, ee) =>
             {
-                // The callback gets null unless the result is exactly a StreamReader; a null
-                // handler is simply skipped.
-                if (ee.Result == null || ee.Result.GetType() != typeof(StreamReader))
+                // The callback gets null unless the result is exactly a StreamReader, also when
+                // the command failed to start; a null handler is simply skipped.
+                if (ee.Error != null || ee.Result == null || ee.Result.GetType() != typeof(StreamReader))
                 {
                     handler?.Invoke(null);
                     return;

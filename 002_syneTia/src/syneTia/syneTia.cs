@@ -63,4 +63,41 @@ namespace syneTia
         }
         #endregion
     }
+
+    public class Md5Coder
+    {
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        public static string Md5(string s)
+        {
+            // The UTF-8 bytes of the text, hashed and written as 32 lower-case hex digits.
+            using (var md5 = MD5.Create())
+            {
+                var builder = new StringBuilder();
+                foreach (var b in md5.ComputeHash(Encoding.UTF8.GetBytes(s)))
+                {
+                    builder.Append(b.ToString("x2"));
+                }
+                return builder.ToString();
+            }
+        }
+    }
+
+    public class MyJsonConverter
+    {
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        public static string SerializeObjectNullDefaultIgnore(object value)
+        {
+            return JsonConvert.SerializeObject(value, new JsonSerializerSettings
+            {
+                NullValueHandling = NullValueHandling.Ignore,
+                DefaultValueHandling = DefaultValueHandling.Ignore
+            });
+        }
+
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        public static T DeserializeObject<T>(string value)
+        {
+            return JsonConvert.DeserializeObject<T>(value);
+        }
+    }
 }

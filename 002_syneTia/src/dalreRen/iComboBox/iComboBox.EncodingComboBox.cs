@@ -103,9 +103,7 @@ namespace dalreRen.iComboBox
 				}
 				else if (this.Text == "UTF-8")
 				{
-					// The "UTF-8" entry maps to Encoding.Unicode, which is UTF-16 little-endian,
-					// not Encoding.UTF8.
-					encoding = Encoding.Unicode;
+					encoding = Encoding.UTF8;
 				}
 				return encoding;
 			}
