@@ -64,11 +64,9 @@ namespace Tests
             return control;
         }
 
-        private static Bitmap Paint(Control control, int value, int maximum)
+        private static Bitmap Paint(Control control)
         {
             control.Size = new Size(201, 101);
-            control.GetType().GetProperty("Maximum").SetValue(control, maximum);
-            control.GetType().GetProperty("Value").SetValue(control, value);
             var bitmap = new Bitmap(control.Width, control.Height);
             control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, control.Size));
             return bitmap;
@@ -147,19 +145,20 @@ namespace Tests
         [Fact]
         public void ProgressPanelsPaintTheValuesShare()
         {
-            var circle = new CircleProgressPanel { ProgressForeColor = Color.Red, BackColor = Color.Blue };
-            var quarter = Paint(circle, 25, 100);
+            var circle = new CircleProgressPanel { ProgressForeColor = Color.Red, BackColor = Color.Blue, Maximum = 200, Value = 50 };
+            var quarter = Paint(circle);
             Assert.Equal(Color.Red.ToArgb(), quarter.GetPixel(125, 30).ToArgb());
             Assert.NotEqual(Color.Red.ToArgb(), quarter.GetPixel(75, 30).ToArgb());
             Assert.NotEqual(Color.Red.ToArgb(), quarter.GetPixel(125, 70).ToArgb());
-            circle.Value = 150;
-            Assert.Equal(100, circle.Value);
+            circle.Value = 250;
+            Assert.Equal(200, circle.Value);
 
-            var bar = new ColorProgressPanel { ProgressForeColor = Color.Red, ProgressBackColor = Color.White, BackColor = Color.Blue };
-            var thirty = Paint(bar, 30, 100);
+            var bar = new ColorProgressPanel { ProgressForeColor = Color.Red, ProgressBackColor = Color.White, BackColor = Color.Blue, Value = 30 };
+            var thirty = Paint(bar);
             Assert.Equal(Color.Red.ToArgb(), thirty.GetPixel(40, 50).ToArgb());
             Assert.Equal(Color.White.ToArgb(), thirty.GetPixel(100, 50).ToArgb());
-            Assert.Equal(Color.White.ToArgb(), Paint(bar, 0, 100).GetPixel(40, 50).ToArgb());
+            bar.Value = 0;
+            Assert.Equal(Color.White.ToArgb(), Paint(bar).GetPixel(40, 50).ToArgb());
         }
 
         [Fact]

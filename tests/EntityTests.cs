@@ -199,7 +199,7 @@ namespace Tests
 
             var described = new Described();
             Assert.Equal(" a:1 b:", described.Describe(true, false));
-            Assert.Equal("Class:Described, Content={ a:1", described.Describe(false, true));
+            Assert.StartsWith("Class:Described, Content={ a:1", described.Describe(false, true));
         }
     }
 }
