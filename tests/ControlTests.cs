@@ -27,7 +27,8 @@ namespace Tests
             _form.Dispose();
         }
 
-        private static void PumpUntil(Func<bool> done, int milliseconds = 5000)
+        // Pumps the form's messages until done, or the time is up.
+        internal static void PumpUntil(Func<bool> done, int milliseconds = 5000)
         {
             for (var waited = 0; !done() && waited < milliseconds; waited += 10)
             {

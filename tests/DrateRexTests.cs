@@ -1,7 +1,5 @@
 using System;
 using System.Net.Http;
-using System.Threading;
-using System.Windows.Forms;
 using DrateRex;
 using DrateRex.ESManager;
 using DrateRex.EnterpriseManager;
@@ -21,11 +19,7 @@ namespace Tests
         {
             T result = null;
             start(item => result = item);
-            for (var waited = 0; result == null && waited < 20000; waited += 10)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
+            ControlTests.PumpUntil(() => result != null, 20000);
             Assert.NotNull(result);
             return result;
         }
