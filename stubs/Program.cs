@@ -118,14 +118,8 @@ string Register(string methodName, JsonObject item)
 
 bool EsSigned(System.Collections.Specialized.NameValueCollection headers, string method)
 {
-    // The client reads the clock once for Timestamp and again for Sign, so the signed time may
-    // be up to a second later than the header's.
-    if (headers["Appid"] != Appid || !long.TryParse(headers["Timestamp"], out var timestamp)) return false;
-    for (var t = timestamp; t <= timestamp + 1000; t++)
-    {
-        if (headers["Sign"] == Md5(AppKey + "appid=" + Appid + "&method=" + method + "&timestamp=" + t + AppKey)) return true;
-    }
-    return false;
+    return headers["Appid"] == Appid
+           && headers["Sign"] == Md5(AppKey + "appid=" + Appid + "&method=" + method + "&timestamp=" + headers["Timestamp"] + AppKey);
 }
 
 string Es(string method, JsonObject item)

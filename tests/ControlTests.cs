@@ -224,6 +224,10 @@ namespace Tests
             pager.CapacityPerPage = 5;
             Assert.Equal(2, pager.TotalPageCount);
             Assert.Equal(new[] { "label 5", "label 6" }, shown());
+
+            pager.AddRange(new List<Control>());
+            Assert.Equal(new[] { 0, -1 }, new[] { pager.TotalPageCount, pager.CurrentPageIndex });
+            Assert.Empty(shown());
         }
     }
 }

@@ -83,6 +83,14 @@ namespace Tests
             var version = Wait<EsClientVersionItem>(done => EsClientVersionManager.EsGetLatestClientVersionItemAsync(new EsClientVersionItem(), item => done(item)));
             Assert.False(version.Exception, version.ExceptionMessage);
             Assert.Equal("2.3.1.0", version.Version);
+
+            // The server checks each Sign against the Timestamp sent with it, whatever the clock
+            // does in between.
+            for (var i = 0; i < 200; i++)
+            {
+                version = Wait<EsClientVersionItem>(done => EsClientVersionManager.EsGetLatestClientVersionItemAsync(new EsClientVersionItem(), item => done(item)));
+                Assert.False(version.Exception, version.ExceptionMessage);
+            }
         }
 
         [Fact]

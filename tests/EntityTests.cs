@@ -34,6 +34,7 @@ namespace Tests
             public string When { get; set; }
             public int Count { get; set; }
             public int Rounded { get; set; }
+            public int? Maybe { get; set; }
             public string Missing { get; set; } = "kept";
             public Image Logo { get; set; }
             public object LogoData { get; set; }
@@ -107,6 +108,7 @@ namespace Tests
                 { "Day", "Friday" }, { "NumberedDay", 2 }, { "Active", 1 }, { "Ratio", 0.5 }, { "Names", "a,b" },
                 { "Ids", "1,2,3" }, { "NoIds", " " }, { "BadIds", "1,x" }, { "Weights", "0.5,2" }, { "Key", key },
                 { "When", new DateTime(2026, 1, 2) }, { "Count", 5L }, { "Rounded", 2.6m }, { "Missing", DBNull.Value },
+                { "Maybe", 4 },
                 { "Logo", logo }, { "Unknown", "x" }, { "Title", "t" }
             };
             foreach (var pair in row)
@@ -132,6 +134,7 @@ namespace Tests
             Assert.Equal(5, record.Count);
             Assert.Equal(3, record.Rounded);
             Assert.Equal("kept", record.Missing);
+            Assert.Equal(4, record.Maybe);
             Assert.Null(record.Logo);
             Assert.Same(logo, record.LogoData);
             Assert.Equal("t", record.Title);

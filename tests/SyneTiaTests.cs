@@ -106,6 +106,8 @@ namespace Tests
             CookieReaderWriter.WriteCookie(response, "user", "a", 7);
             CookieReaderWriter.WriteCookie(response, "user", "b");
             Assert.Equal("b", CookieReaderWriter.ReadCookie(response, "user"));
+            Assert.Null(CookieReaderWriter.ReadCookie(response, "none"));
+            Assert.Equal(new[] { "user" }, response.Cookies.AllKeys);
             Assert.InRange(response.Cookies["user"].Expires, DateTime.Now.AddDays(6.9), DateTime.Now.AddDays(7));
 
             var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
@@ -123,6 +125,12 @@ namespace Tests
             Assert.Equal("hi\n", CmdExecuter.RunCmd("sh", "-c \"echo hi\""));
             Assert.Equal("one", CmdExecuter.RunCmdScript("sh", "-c \"echo one\"").ReadLine());
             Assert.Throws<System.ComponentModel.Win32Exception>(() => CmdExecuter.RunCmd("no-such-command", ""));
+
+            // More output or error than a pipe holds is drained while the command runs.
+            var large = DrateRexTests.Wait<string>(done => ThreadPool.QueueUserWorkItem(_ => done(CmdExecuter.RunCmdScript("sh", "-c \"seq 100000; seq 100000 >&2\"").ReadToEnd())));
+            Assert.EndsWith("\n99999\n100000\n", large);
+            var noisy = DrateRexTests.Wait<string>(done => ThreadPool.QueueUserWorkItem(_ => done(CmdExecuter.RunCmd("sh", "-c \"seq 100000 >&2; echo done\""))));
+            Assert.Equal("done\n", noisy);
 
             var line = DrateRexTests.Wait<string>(done => CmdExecuter.RunCmdScriptAsync("sh", "-c \"echo two\"", reader => done(reader.ReadLine())));
             Assert.Equal("two", line);

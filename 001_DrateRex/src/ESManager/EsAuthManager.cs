@@ -20,11 +20,12 @@ namespace DrateRex.ESManager
         {
             try
             {
+                string timeStamp = EsConfig.GetTimeStamp();
                 return CallEsWebApi<EsUserItem>(userItem, EsConfig.EsAuthUserLoginApiUrl, new EsCommonParamModel
                 {
                     Appid = EsConfig.Appid,
-                    Timestamp = EsConfig.GetTimeStamp(),
-                    Sign = EsConfig.GenerateSign("EsUserLogin"),
+                    Timestamp = timeStamp,
+                    Sign = EsConfig.GenerateSign("EsUserLogin", timeStamp),
                     PlatformId = "0",
                     ClientVersion = ApplicationManager.GetClientVersion(Assembly.GetExecutingAssembly()),
                     DiskSn = Machine.GetDiskVolumeSerialNumber("")

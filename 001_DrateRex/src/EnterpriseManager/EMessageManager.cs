@@ -19,11 +19,12 @@ namespace DrateRex.EnterpriseManager
         {
             try
             {
+                string timeStamp = EsConfig.GetTimeStamp();
                 return CallEsWebApi<EsMessageList>(esMessageItem, EsConfig.EsMessageListApiUrl, new EsCommonParamModel
                 {
                     Appid = EsConfig.Appid,
-                    Timestamp = EsConfig.GetTimeStamp(),
-                    Sign = EsConfig.GenerateSign("EsMessageList"),
+                    Timestamp = timeStamp,
+                    Sign = EsConfig.GenerateSign("EsMessageList", timeStamp),
                     PlatformId = "0",
                     ClientVersion = ApplicationManager.GetClientVersion(Assembly.GetExecutingAssembly()),
                     DiskSn = Machine.GetDiskVolumeSerialNumber("")
@@ -76,11 +77,12 @@ namespace DrateRex.EnterpriseManager
         {
             try
             {
+                string timeStamp = EsConfig.GetTimeStamp();
                 return CallEsWebApi<EsMessageLogItem>(esMessageLogItem, EsConfig.EsAddEsMessageLogApiUrl, new EsCommonParamModel
                 {
                     Appid = EsConfig.Appid,
-                    Timestamp = EsConfig.GetTimeStamp(),
-                    Sign = EsConfig.GenerateSign("AddEsMessageLog"),
+                    Timestamp = timeStamp,
+                    Sign = EsConfig.GenerateSign("AddEsMessageLog", timeStamp),
                     PlatformId = "0",
                     ClientVersion = ApplicationManager.GetClientVersion(Assembly.GetExecutingAssembly()),
                     DiskSn = Machine.GetDiskVolumeSerialNumber("")

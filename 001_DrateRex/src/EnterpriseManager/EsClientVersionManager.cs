@@ -19,11 +19,12 @@ namespace DrateRex.EnterpriseManager
         {
             try
             {
+                string timeStamp = EsConfig.GetTimeStamp();
                 return CallEsWebApi<EsClientVersionItem>(esClientVersionItem, EsConfig.EsLatestClientVersionApiUrl, new EsCommonParamModel
                 {
                     Appid = EsConfig.Appid,
-                    Timestamp = EsConfig.GetTimeStamp(),
-                    Sign = EsConfig.GenerateSign("LatestClientVersion"),
+                    Timestamp = timeStamp,
+                    Sign = EsConfig.GenerateSign("LatestClientVersion", timeStamp),
                     PlatformId = "0",
                     ClientVersion = ApplicationManager.GetClientVersion(Assembly.GetExecutingAssembly()),
                     DiskSn = Machine.GetDiskVolumeSerialNumber("")

@@ -50,10 +50,11 @@ namespace DrateRex.EnterpriseManager
         /// <summary>
         /// 生成签名
         /// </summary>
+        /// <param name="timeStamp">与签名一同发送的时间戳</param>
         /// <returns></returns>
-        public static string GenerateSign(string methodName)
+        public static string GenerateSign(string methodName, string timeStamp)
         {
-            return Md5Coder.Md5(AppKey + "appid=" + Appid + "&method=" + methodName + "&timestamp=" + GetTimeStamp() + AppKey);
+            return Md5Coder.Md5(AppKey + "appid=" + Appid + "&method=" + methodName + "&timestamp=" + timeStamp + AppKey);
         }
 
         public static string GetTimeStamp()

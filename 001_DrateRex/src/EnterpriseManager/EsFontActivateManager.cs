@@ -19,11 +19,12 @@ namespace DrateRex.EnterpriseManager
         {
             try
             {
+                string timeStamp = EsConfig.GetTimeStamp();
                 return CallEsWebApi<EsFontActivateItem>(esFontActivateItem, EsConfig.EsAddEsFontActivateApiUrl, new EsCommonParamModel
                 {
                     Appid = EsConfig.Appid,
-                    Timestamp = EsConfig.GetTimeStamp(),
-                    Sign = EsConfig.GenerateSign("AddEsFontActivate"),
+                    Timestamp = timeStamp,
+                    Sign = EsConfig.GenerateSign("AddEsFontActivate", timeStamp),
                     PlatformId = "0",
                     ClientVersion = ApplicationManager.GetClientVersion(Assembly.GetExecutingAssembly()),
                     DiskSn = Machine.GetDiskVolumeSerialNumber("")
@@ -76,11 +77,12 @@ namespace DrateRex.EnterpriseManager
         {
             try
             {
+                string timeStamp = EsConfig.GetTimeStamp();
                 return CallEsWebApi<EsFontActivateItem>(esFontActivateItem, EsConfig.EsRemoveEsFontActivateApiUrl, new EsCommonParamModel
                 {
                     Appid = EsConfig.Appid,
-                    Timestamp = EsConfig.GetTimeStamp(),
-                    Sign = EsConfig.GenerateSign("RemoveEsFontActivate"),
+                    Timestamp = timeStamp,
+                    Sign = EsConfig.GenerateSign("RemoveEsFontActivate", timeStamp),
                     PlatformId = "0",
                     ClientVersion = ApplicationManager.GetClientVersion(Assembly.GetExecutingAssembly()),
                     DiskSn = Machine.GetDiskVolumeSerialNumber("")

@@ -14,7 +14,7 @@ namespace syneTia
             // For fields a=1 and b=null, this gives " a:1 b:" when nulls are included and " a:1"
             // when they are left out.
             string contents = containNull ? properties.Aggregate("", (current, fieldInfo) => current + string.Format(" {0}:{1}", fieldInfo.Name, fieldInfo.GetValue(sender))) : properties.Where(fieldInfo => fieldInfo.GetValue(sender) != null).Aggregate("", (current, fieldInfo) => current + string.Format(" {0}:{1}", fieldInfo.Name, fieldInfo.GetValue(sender)));
-            return containTypeName ? "Class:" + sender.GetType().Name + ", Content={" + contents : contents;
+            return containTypeName ? "Class:" + sender.GetType().Name + ", Content={" + contents + "}" : contents;
         }
     }
 }

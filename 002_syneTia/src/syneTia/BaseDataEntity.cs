@@ -514,7 +514,7 @@ namespace syneTia
                         {
                             info.SetValue(this, Convert.ToSingle(dataReader.GetValue(i)), null);
                         }
-                        else if (info.PropertyType.IsGenericType)
+                        else if (info.PropertyType.IsGenericType && Nullable.GetUnderlyingType(info.PropertyType) == null)
                         {
                             if (info.PropertyType == typeof(List<string>))
                             {

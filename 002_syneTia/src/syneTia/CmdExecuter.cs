@@ -1,7 +1,7 @@
 /*
  * Starts external programs with a hidden window and redirected streams, and opens paths through
- * explorer.exe. One runner returns the whole standard output as text. The other hands back the
- * output reader. RunCmdScriptAsync runs RunCmdScript on a BackgroundWorker and passes its reader
+ * explorer.exe. One runner returns the whole standard output as text. The other hands back a
+ * reader over it. RunCmdScriptAsync runs RunCmdScript on a BackgroundWorker and passes its reader
  * to a callback, so the background path uses the same start and wait steps. The command runners
  * log any failure to the console and rethrow it, while the explorer helpers log it and swallow it.
  */
@@ -37,9 +37,13 @@ namespace syneTia
                 {
                     if (process != null)
                     {
-                        // The reader is taken but not read here and is returned as it is; output
-                        // stays null when Process.Start returns null.
-                        output = process.StandardOutput;
+                        // The output is read to the end before the wait, as in RunCmd, and the
+                        // error stream is drained, so the child cannot block on a full pipe; the
+                        // reader returned holds that output. output stays null when
+                        // Process.Start returns null.
+                        process.BeginErrorReadLine();
+                        var encoding = process.StandardOutput.CurrentEncoding;
+                        output = new StreamReader(new MemoryStream(encoding.GetBytes(process.StandardOutput.ReadToEnd())), encoding);
                         process.WaitForExit();
                         process.Close();
                     }
@@ -75,9 +79,11 @@ namespace syneTia
                 {
                     if (process != null)
                     {
-                        // Output is read to the end before the wait, so the child cannot block on
-                        // a full output pipe while this thread waits for it to exit; an empty
-                        // string is returned if no process was started.
+                        // Output is read to the end before the wait, and the error stream is
+                        // drained meanwhile, so the child cannot block on a full pipe while this
+                        // thread waits for it to exit; an empty string is returned if no process
+                        // was started.
+                        process.BeginErrorReadLine();
                         output = process.StandardOutput.ReadToEnd(); 
                         process.WaitForExit();
                         process.Close();

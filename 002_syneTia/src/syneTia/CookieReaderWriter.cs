@@ -4,6 +4,7 @@
  * the browser sent with it.
  */
 using System; 
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Web;
 namespace syneTia
@@ -42,7 +43,9 @@ namespace syneTia
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ReadCookie(HttpResponse response, string key)
         {
-            HttpCookie cookie = response.Cookies[key];
+            // The response's indexer would add an empty cookie for a missing key, which would then
+            // overwrite the browser's value, so the key is looked up first.
+            HttpCookie cookie = response.Cookies.AllKeys.Contains(key, StringComparer.OrdinalIgnoreCase) ? response.Cookies[key] : null;
             return cookie?.Value;
         }
 

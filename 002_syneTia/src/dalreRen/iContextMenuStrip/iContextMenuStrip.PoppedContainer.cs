@@ -78,8 +78,10 @@ namespace dalreRen.iContextMenuStrip
 					g.SmoothingMode = SmoothingMode.HighQuality;
 
 					//外框线
-					g.DrawRectangle(new Pen(Color.FromArgb(230, 230, 230)), 0, 0, ClientSize.Width - 1,
-						ClientSize.Height - 1);
+					using (var pen = new Pen(Color.FromArgb(230, 230, 230)))
+					{
+						g.DrawRectangle(pen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
+					}
 				};
 		}
 

@@ -113,7 +113,7 @@ namespace dalreRen.iPanel
             // A start angle of -90 puts the slice at twelve o'clock. The sweep is truncated to
             // whole degrees, so Value 50 of Maximum 100 gives 180, while Value 1 of 400 gives 0.9,
             // which becomes 0 and draws no visible slice.
-            g.FillPie(new SolidBrush(ProgressForeColor), 0, 0, width, height, -90, angle);
+            using (var brush = new SolidBrush(ProgressForeColor)) { g.FillPie(brush, 0, 0, width, height, -90, angle); }
         }
 
         protected override void Dispose(bool disposing)

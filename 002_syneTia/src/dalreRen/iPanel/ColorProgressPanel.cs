@@ -116,7 +116,8 @@ namespace dalreRen.iPanel
             backPath.AddArc(width - height, 0, height, height, -90, 180);
             backPath.AddLine(width - height / 2, height, height / 2, height);
 
-            g.FillPath(new SolidBrush(ProgressBackColor), backPath);
+            using (var brush = new SolidBrush(ProgressBackColor)) { g.FillPath(brush, backPath); }
+            backPath.Dispose();
 
             //如果进度值非法，不绘制优劣
             if (_value <= 0 || _value > _maximum) return;
@@ -131,7 +132,8 @@ namespace dalreRen.iPanel
             foreBrush.AddArc(progressWidth - height, 0, height, height, -90, 180);
             foreBrush.AddLine(progressWidth - height / 2, height, height / 2, height);
 
-            g.FillPath(new SolidBrush(ProgressForeColor), foreBrush);
+            using (var brush = new SolidBrush(ProgressForeColor)) { g.FillPath(brush, foreBrush); }
+            foreBrush.Dispose();
         }
 
         protected override void Dispose(bool disposing)

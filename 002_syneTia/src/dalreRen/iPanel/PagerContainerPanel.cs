@@ -122,12 +122,11 @@ namespace dalreRen.iPanel
 
                 return this._capacityPerPageList;
             }
-            // Appends every value as invariant-culture text without clearing the combo box, so a
-            // second assignment leaves more items than list entries and the selection step below
-            // is skipped.
+            // Replaces the combo box items with every value as invariant-culture text.
             set
             {
                 this._capacityPerPageList = value;
+                this.cmbCapacityPerPage.Items.Clear();
 
                 foreach (int intCapacity in this._capacityPerPageList)
                 { this.cmbCapacityPerPage.Items.Add(intCapacity.ToString(CultureInfo.InvariantCulture)); }
@@ -322,6 +321,9 @@ namespace dalreRen.iPanel
                 this._totalPageCount = (int)Math.Ceiling(this._controls.Count / (double)this._capacityPerPage);
 
                 this.lblTotalPageCount.Text = this._totalPageCount.ToString(CultureInfo.InvariantCulture);
+                // With no controls left no page is shown, so the number box may drop to 0 without
+                // paging.
+                if (this._totalPageCount <= 0) { this._currentPageIndex = -1; this.panelContainer.Controls.Clear(); }
                 this.numCurrentPageIndex.Minimum = Math.Min(1, this._totalPageCount);
                 this.numCurrentPageIndex.Maximum = this._totalPageCount;
             }
