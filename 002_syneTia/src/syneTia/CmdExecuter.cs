@@ -37,13 +37,15 @@ namespace syneTia
                 {
                     if (process != null)
                     {
-                        // The output is read to the end before the wait, as in RunCmd, and the
-                        // error stream is drained, so the child cannot block on a full pipe; the
-                        // reader returned holds that output. output stays null when
+                        // The output's bytes are read to the end before the wait, as in RunCmd,
+                        // and the error stream is drained, so the child cannot block on a full
+                        // pipe; the reader returned reads those bytes. output stays null when
                         // Process.Start returns null.
                         process.BeginErrorReadLine();
-                        var encoding = process.StandardOutput.CurrentEncoding;
-                        output = new StreamReader(new MemoryStream(encoding.GetBytes(process.StandardOutput.ReadToEnd())), encoding);
+                        var buffer = new MemoryStream();
+                        process.StandardOutput.BaseStream.CopyTo(buffer);
+                        buffer.Position = 0;
+                        output = new StreamReader(buffer, process.StandardOutput.CurrentEncoding);
                         process.WaitForExit();
                         process.Close();
                     }
