@@ -16,8 +16,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 18 to 23: the Windows Forms controls of dalreRen, on a form under Xvfb, clicked and
-    // typed into with xdotool.
+    // The Windows Forms controls of dalreRen, on a form under Xvfb, clicked and typed into with
+    // xdotool.
     public class ControlTests : IDisposable
     {
         private readonly Form _form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(0, 0), ClientSize = new Size(800, 600) };

@@ -10,7 +10,8 @@ using ZalveraCloudEntity.Enterprise;
 
 namespace Tests
 {
-    // Jobs 1 to 10, through the managers' Async calls against the stand-in server in stubs/.
+    // The web service calls: the managers' Async calls and BaseClient2.CallWebApi, against the
+    // stand-in server in stubs/.
     public class DrateRexTests
     {
         // Starts an Async call and waits for its handler, pumping messages in case the worker

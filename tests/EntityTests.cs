@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Job 12: the entities of syneTia.
+    // The entities of syneTia.
     public class EntityTests
     {
         public class Record : BaseDataEntity

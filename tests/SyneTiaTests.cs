@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 11 to 17: the helper library syneTia.
+    // The helper library syneTia.
     public class SyneTiaTests
     {
         private static string Md5(string text)
