@@ -16,7 +16,7 @@ namespace DrateRex
         public static readonly string UserRegisterManagerApiUrl = EsConfig.ServerUrl + "/api/UserRegister";
     }
 
-    static class Config2
+    static class WeChatConfig
     {
         /// <summary>
         /// 微信扫码登录服务地址

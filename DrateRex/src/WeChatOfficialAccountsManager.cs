@@ -17,7 +17,7 @@ namespace DrateRex
         {
             try
             {
-                return CallRestFulWebApi<WeChatScanItem>(weChatScanItem, Config2.ScanWeChatQrCodeApiUrl, Config2.RequestHeaderDict, "YOUR_APP_ID", "YOUR_APP_SECRET", "SignInQrCode");
+                return CallRestFulWebApi<WeChatScanItem>(weChatScanItem, WeChatConfig.ScanWeChatQrCodeApiUrl, WeChatConfig.RequestHeaderDict, "YOUR_APP_ID", "YOUR_APP_SECRET", "SignInQrCode");
             }
             catch (Exception ex)
             {
@@ -68,7 +68,7 @@ namespace DrateRex
         {
             try
             {
-                return CallRestFulWebApi<UserItem>(weChatScanUserItem, Config2.ScanWeChatQrCodeApiUrl, Config2.RequestHeaderDict, "YOUR_APP_ID", "YOUR_APP_SECRET", "UserInfo");
+                return CallRestFulWebApi<UserItem>(weChatScanUserItem, WeChatConfig.ScanWeChatQrCodeApiUrl, WeChatConfig.RequestHeaderDict, "YOUR_APP_ID", "YOUR_APP_SECRET", "UserInfo");
             }
             catch (Exception ex)
             {
@@ -118,7 +118,7 @@ namespace DrateRex
         {
             try
             {
-                return CallRestFulWebApi<UserItem>(weChatScanUserItem, Config2.ScanWeChatQrCodeApiUrl, Config2.RequestHeaderDict, "YOUR_APP_ID", "YOUR_APP_SECRET", "UserInfoTestAsync");
+                return CallRestFulWebApi<UserItem>(weChatScanUserItem, WeChatConfig.ScanWeChatQrCodeApiUrl, WeChatConfig.RequestHeaderDict, "YOUR_APP_ID", "YOUR_APP_SECRET", "UserInfoTestAsync");
             }
             catch (Exception ex)
             {
