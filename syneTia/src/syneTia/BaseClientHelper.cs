@@ -68,15 +68,15 @@ namespace syneTia
                 var temp = String.Join("&", pairs);
                 // The app key surrounds the text on both ends and is never placed in a header.
                 // With key k, the hashed input is k, then the joined text, then k.
-                var norriNiaSigature = Md5Coder.Md5(appKey + temp + appKey);
+                var norriNiaSignature = Md5Coder.Md5(appKey + temp + appKey);
 
                 if (header.ContainsKey("norriNia-Signature"))
                 {
-                    header["norriNia-Signature"] = norriNiaSigature;
+                    header["norriNia-Signature"] = norriNiaSignature;
                 }
                 else
                 {
-                    header.Add("norriNia-Signature", norriNiaSigature);
+                    header.Add("norriNia-Signature", norriNiaSignature);
                 }
             }
 
@@ -130,15 +130,15 @@ namespace syneTia
                 pairs.Sort();
                 //拼接的字符串为 key1=value1&key2=value2...（key1<key2...，排序方式为ASCII码排序）
                 var temp = String.Join("&", pairs);
-                var norriNiaSigature = Md5Coder.Md5(commonParamModel.AppKey + temp + commonParamModel.AppKey);
+                var norriNiaSignature = Md5Coder.Md5(commonParamModel.AppKey + temp + commonParamModel.AppKey);
 
                 if (header.ContainsKey("norriNia-Signature"))
                 {
-                    header["norriNia-Signature"] = norriNiaSigature;
+                    header["norriNia-Signature"] = norriNiaSignature;
                 }
                 else
                 {
-                    header.Add("norriNia-Signature", norriNiaSigature);
+                    header.Add("norriNia-Signature", norriNiaSignature);
                 }
                 return header;
 

@@ -202,7 +202,7 @@ namespace dalreRen.iComboBox
 
 		#region Event
 
-		public delegate void DropdownChangedEventHandler(Object sener, Int32 index);
+		public delegate void DropdownChangedEventHandler(Object sender, Int32 index);
 
 		public event DropdownChangedEventHandler DropdownChangedEvent;
 

@@ -126,14 +126,14 @@ namespace dalreRen.iPanel
             int progressWidth = (int)(width * ((double)Value / (double)Maximum));
             // progressWidth is truncated: with width 199, Value 30 and Maximum 100 it is 59. The
             // foreground reuses the background's geometry with progressWidth as its right edge.
-            GraphicsPath foreBrush = new GraphicsPath();
-            foreBrush.AddArc(0, 0, height, height, 90, 180);
-            foreBrush.AddLine(height / 2, 0, progressWidth - height / 2, 0);
-            foreBrush.AddArc(progressWidth - height, 0, height, height, -90, 180);
-            foreBrush.AddLine(progressWidth - height / 2, height, height / 2, height);
+            GraphicsPath forePath = new GraphicsPath();
+            forePath.AddArc(0, 0, height, height, 90, 180);
+            forePath.AddLine(height / 2, 0, progressWidth - height / 2, 0);
+            forePath.AddArc(progressWidth - height, 0, height, height, -90, 180);
+            forePath.AddLine(progressWidth - height / 2, height, height / 2, height);
 
-            using (var brush = new SolidBrush(ProgressForeColor)) { g.FillPath(brush, foreBrush); }
-            foreBrush.Dispose();
+            using (var brush = new SolidBrush(ProgressForeColor)) { g.FillPath(brush, forePath); }
+            forePath.Dispose();
         }
 
         protected override void Dispose(bool disposing)
