@@ -60,7 +60,7 @@ namespace DrateRex.EnterpriseManager
         public static string GetTimeStamp()
         {
             System.DateTime time = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
-            long timeStamp = (DateTime.Now.Ticks - time.Ticks) / 10000;   //除10000调整为13位
+            long timeStamp = (DateTime.Now.Ticks - time.Ticks) / TimeSpan.TicksPerMillisecond;   //除10000调整为13位
             return timeStamp.ToString();
         }
     }

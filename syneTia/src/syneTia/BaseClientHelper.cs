@@ -65,10 +65,9 @@ namespace syneTia
                 // norriNia-Action=get&norriNia-Appid=a1&norriNia-Timestamp=123.
                 pairs.Sort();
                 //拼接的字符串为 key1=value1&key2=value2...（key1<key2...，排序方式为ASCII码排序）
-                var temp = String.Join("&", pairs);
                 // The app key surrounds the text on both ends and is never placed in a header.
                 // With key k, the hashed input is k, then the joined text, then k.
-                var norriNiaSignature = Md5Coder.Md5(appKey + temp + appKey);
+                var norriNiaSignature = Md5Coder.Md5(appKey + String.Join("&", pairs) + appKey);
 
                 if (header.ContainsKey("norriNia-Signature"))
                 {
@@ -129,8 +128,7 @@ namespace syneTia
 
                 pairs.Sort();
                 //拼接的字符串为 key1=value1&key2=value2...（key1<key2...，排序方式为ASCII码排序）
-                var temp = String.Join("&", pairs);
-                var norriNiaSignature = Md5Coder.Md5(commonParamModel.AppKey + temp + commonParamModel.AppKey);
+                var norriNiaSignature = Md5Coder.Md5(commonParamModel.AppKey + String.Join("&", pairs) + commonParamModel.AppKey);
 
                 if (header.ContainsKey("norriNia-Signature"))
                 {

@@ -224,9 +224,7 @@ namespace syneTia
                 // Only id, pageNum, pageSize, pageCount and totalCount carry explicit JSON names;
                 // the other properties are matched by their own names. The result is always the
                 // base type, so members that exist only in derived classes are not read.
-                var baseEntity = JsonConvert.DeserializeObject<BaseDataEntity>(json);
-
-                return baseEntity;
+                return JsonConvert.DeserializeObject<BaseDataEntity>(json);
             }
             catch (Exception exception)
             {

@@ -109,7 +109,7 @@ namespace dalreRen.iPanel
             if (_value <= 0 || _value > _maximum) return;
 
             //计算划过的角度
-            int angle = (int)(360*((double)Value/(double)Maximum));
+            int angle = (int)(360*((double)Value/Maximum));
             // A start angle of -90 puts the slice at twelve o'clock. The sweep is truncated to
             // whole degrees, so Value 50 of Maximum 100 gives 180, while Value 1 of 400 gives 0.9,
             // which becomes 0 and draws no visible slice.

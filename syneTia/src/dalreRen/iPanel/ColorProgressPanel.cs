@@ -123,7 +123,7 @@ namespace dalreRen.iPanel
             if (_value <= 0 || _value > _maximum) return;
 
             //绘制前景色
-            int progressWidth = (int)(width * ((double)Value / (double)Maximum));
+            int progressWidth = (int)(width * ((double)Value / Maximum));
             // progressWidth is truncated: with width 199, Value 30 and Maximum 100 it is 59. The
             // foreground reuses the background's geometry with progressWidth as its right edge.
             GraphicsPath forePath = new GraphicsPath();
