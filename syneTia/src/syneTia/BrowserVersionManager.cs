@@ -34,7 +34,7 @@ namespace syneTia
 
                 int value;
 
-                // Traced mapping: a major version of 11 or higher gives 11001, 9 gives 9999, and 7
+                // The mapping: a major version of 11 or higher gives 11001, 9 gives 9999, and 7
                 // or below gives 7000.
                 if (version >= 11)
                 {
